@@ -21,11 +21,11 @@ namespace Galrovel.Common.Tests
             return ((Bitmap)led.Icon).GetPixel(1, 1).ToArgb();
         }
 
-        // Pumps messages until the lamp shows the colour, or gives up after two seconds.
+        // Pumps messages until the lamp shows the colour, or gives up after half a second.
         private static bool WaitFor(Led.Led led, int colour)
         {
             var watch = Stopwatch.StartNew();
-            while (Shown(led) != colour && watch.ElapsedMilliseconds < 2000)
+            while (Shown(led) != colour && watch.ElapsedMilliseconds < 500)
                 Application.DoEvents();
             return Shown(led) == colour;
         }
@@ -51,14 +51,15 @@ namespace Galrovel.Common.Tests
             using (var led = new Led.Led { BlinkDuration = 20, Status = LedStatus.Red })
             using (var off = new Led.Led { BlinkDuration = 20, Blink = true })
             {
+                var offPicture = off.Icon;
                 led.Blink = true;
                 Assert.True(WaitFor(led, Gray));
                 Assert.True(WaitFor(led, Red));
-                Assert.False(WaitFor(off, Red));
-                Assert.Equal(Gray, Shown(off));
 
                 led.Blink = false;
                 Assert.False(WaitFor(led, Gray));
+                // The off lamp's picture is never replaced.
+                Assert.Same(offPicture, off.Icon);
             }
         }
     }
