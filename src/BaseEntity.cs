@@ -425,15 +425,7 @@ namespace Galrovel.Common
 			private void ReplaceArgsBySerializableVersion(object[] args)
 			{
 				for(int i = 0; i < args.Length; i++)
-				{
-					if(RemotingServices.IsTransparentProxy(args[i]))
-					{
-						Type argType = args[i].GetType();
-
-						if(Helper.IsBaseEntityInheritor(argType))
-							args[i] = argType.GetProperty("SerializableEntity").GetValue(args[i], null);
-					}
-				}
+					args[i] = Helper.GetSerializable(args[i]);
 			}
 
 			private bool IsSpecificGenericOfBaseEntity(Type specificGenericTypeDefinition, Type typeToCheck)
@@ -480,12 +472,12 @@ namespace Galrovel.Common
 
 			public bool Contains(object value)
 			{
-				return il.Contains(value);
+				return il.Contains(Helper.GetSerializable(value));
 			}
 
 			public int IndexOf(object value)
 			{
-				return il.IndexOf(value);
+				return il.IndexOf(Helper.GetSerializable(value));
 			}
 
 			public void Insert(int index, object value)
@@ -594,7 +586,9 @@ namespace Galrovel.Common
 					return o;
 
 				else
-					return o.GetType().GetProperty("SerializableEntity").GetValue(o, null);
+					//A closed delegate calls the getter through the transparent proxy; under Mono, reflection would run it on the proxy itself
+					//and hand back the proxy.
+					return ((Func<object>)Delegate.CreateDelegate(typeof(Func<object>), o, o.GetType().GetProperty("SerializableEntity").GetGetMethod()))();
 			}
 
 			public static bool IsBaseEntityInheritor(Type r)
