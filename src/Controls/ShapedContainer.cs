@@ -327,8 +327,8 @@ namespace Galrovel.Common.Controls
                     // client width 800 gives borderSize 8.
                     textureBrush.TranslateTransform((float)(-1 * this.Left - borderSize), (float)(-1 * this.Top - (this.Parent.Height - this.Parent.ClientRectangle.Height - borderSize)));
                     this.brush = textureBrush;
-                    e.Graphics.FillRectangle(this.brush, this.ClientRectangle);
                 }
+                e.Graphics.FillRectangle(this.brush, this.ClientRectangle);
             }
             else
             {
