@@ -577,7 +577,7 @@ namespace Galrovel.Common
 		{
 			public static bool IsBaseEntityInheritor(object o)
 			{
-				return IsBaseEntityInheritor(o.GetType());
+				return o != null && IsBaseEntityInheritor(o.GetType());
 			}
 
 			public static object GetSerializable(object o)
@@ -594,7 +594,7 @@ namespace Galrovel.Common
 			public static bool IsBaseEntityInheritor(Type r)
 			{
 				bool inheritor = false;
-				while(!r.BaseType.Equals(typeof(object)))
+				while(r.BaseType != null && !r.BaseType.Equals(typeof(object)))
 				{
 					if(r.BaseType.IsGenericType && r.BaseType.GetGenericTypeDefinition().Equals(typeof(BaseEntity<>)))
 					{
@@ -726,10 +726,8 @@ namespace Galrovel.Common
 
 			void ICollection.CopyTo(Array array, int index)
 			{
-				iL.CopyTo((K[])(array), index);
-
 				for(int i = index; i < index + iL.Count; i++)
-					array.SetValue(((K)array.GetValue(i)).BindableEntity, i);
+					array.SetValue(this[i - index], i);
 			}
 
 			bool ICollection.IsSynchronized

@@ -17,6 +17,7 @@ namespace Galrovel.Common.Tests
 		public Person Child { get; set; }
 		public IList<Person> Children { get; } = new List<Person>();
 		public IList Others { get; } = new ArrayList();
+		public IList<object> Items { get; } = new List<object>();
 
 		public static void SaveTo(Person person, string path) { Save(person, path); }
 		public static Person LoadFrom(string path) { return Load(path); }
@@ -141,6 +142,7 @@ namespace Galrovel.Common.Tests
 			Assert.True(children.Contains(child));
 			Assert.Equal(0, children.IndexOf(child));
 			Assert.False(RemotingServices.IsTransparentProxy(parent.SerializableEntity.Children[0]));
+			Assert.True(((Person)new ArrayList((ICollection)children)[0]).IsBindable);
 			children.Remove(child);
 			Assert.Empty(children);
 
@@ -152,6 +154,10 @@ namespace Galrovel.Common.Tests
 			Assert.False(RemotingServices.IsTransparentProxy(parent.SerializableEntity.Others[0]));
 			others.Remove(child);
 			Assert.Empty(others);
+			others.Add(null);
+			Assert.Null(others[0]);
+
+			Assert.Empty(parent.Items);
 		}
 
 		[Fact]
