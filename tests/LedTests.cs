@@ -55,8 +55,11 @@ namespace Galrovel.Common.Tests
                 led.Blink = true;
                 Assert.True(WaitFor(led, Gray));
                 Assert.True(WaitFor(led, Red));
+                Assert.True(WaitFor(led, Gray));
 
+                // Stopped in the grey phase, the lamp shows its status again.
                 led.Blink = false;
+                Assert.Equal(Red, Shown(led));
                 Assert.False(WaitFor(led, Gray));
                 // The off lamp's picture is never replaced.
                 Assert.Same(offPicture, off.Icon);

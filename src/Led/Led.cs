@@ -18,6 +18,12 @@ namespace Galrovel.Common.Led
             {
                 blink = value;
                 timer1.Enabled = value;
+                // Stopped in the grey phase, the lamp shows its status picture again.
+                if (!value && this.blinkIsOff)
+                {
+                    this.blinkIsOff = false;
+                    this.Status = this.status;
+                }
             }
         }
 
