@@ -294,7 +294,7 @@ namespace Galrovel.Common
 		private class MyProxy : RealProxy
         {
             private BaseEntity<T> obj;
-            private Dictionary<object, object> wrappercache = new Dictionary<object, object>();
+            private ConditionalWeakTable<object, object> wrappercache = new ConditionalWeakTable<object, object>();
 
             public MyProxy(Type t, BaseEntity<T> obj)
                 : base(t)
