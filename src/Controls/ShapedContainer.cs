@@ -109,6 +109,7 @@ namespace Galrovel.Common.Controls
                 }
                 if (!value && this.bmp != null)
                 {
+                    this.bmp.Dispose();
                     this.bmp = null;
                 }
             }
@@ -210,6 +211,8 @@ namespace Galrovel.Common.Controls
         private void CalculatePaths()
         {
             base.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            this.path?.Dispose();
+            this.path2?.Dispose();
             this.path = new GraphicsPath();
             int left = this.shapePadding.Left;
             int right = this.shapePadding.Right;
@@ -275,6 +278,14 @@ namespace Galrovel.Common.Controls
             {
                 this.components.Dispose();
             }
+            if (disposing)
+            {
+                this.bmp?.Dispose();
+                this.brush?.Dispose();
+                this.path?.Dispose();
+                this.path2?.Dispose();
+                this.m.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -292,7 +303,7 @@ namespace Galrovel.Common.Controls
             if (this.path == null)
             {
                 this.CalculatePaths();
-                if (this.verboseAntiAliase)
+                if (this.verboseAntiAliase && this.bmp == null)
                 {
                     this.bmp = new Bitmap(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
                 }
@@ -336,10 +347,13 @@ namespace Galrovel.Common.Controls
             }
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             // Fills the shape with BackColor over the background.
-            e.Graphics.FillPath(new SolidBrush(this.BackColor), this.path);
+            using (SolidBrush fill = new SolidBrush(this.BackColor))
+            {
+                e.Graphics.FillPath(fill, this.path);
+            }
             if (this.borderWidth != 0)
             {
-                Pen pen = new Pen(new SolidBrush(this.borderColor));
+                Pen pen = new Pen(this.borderColor);
                 pen.Alignment = PenAlignment.Center;
                 pen.Width = (float)this.borderWidth;
                 if (this.borderWidth > 1)
@@ -352,9 +366,11 @@ namespace Galrovel.Common.Controls
                     this.m.Invert();
                     this.path.Transform(this.m);
                     this.m.Invert();
+                    pen.Dispose();
                     return;
                 }
                 e.Graphics.DrawPath(pen, this.path);
+                pen.Dispose();
             }
         }
 
@@ -366,9 +382,12 @@ namespace Galrovel.Common.Controls
 
         private void RefreshRegion()
         {
+            this.brush?.Dispose();
             this.brush = null;
             this.CalculatePaths();
+            Region region = base.Region;
             base.Region = new Region(this.path2);
+            region?.Dispose();
         }
 
         private void ShapedContainer_BackColorChanged(object sender, EventArgs e)
