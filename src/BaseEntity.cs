@@ -26,7 +26,7 @@ namespace Galrovel.Common
 	/// !!!Although the generic variable has been used conjointly with syntax BaseEntity++<<!T>>, it's essential that T not only be the inheritor type theirself
 	/// but also an inheritor type of BaseEntity^<<!T>>.
 	/// </summary>
-	/// <typeparam name="T>The type implementing this base class for classes not having generic types that definitely implement this very class.</typeparam>
+	/// <typeparam name="T">The type implementing this base class for classes not having generic types that definitely implement this very class.</typeparam>
 	[Serializable]
 	public abstract class BaseEntity<T> : MarshalByRefObject, INotifyPropertyChanged, ICloneable where T : BaseEntity<T>
 	{
@@ -68,8 +68,8 @@ namespace Galrovel.Common
 			{
 				if(bindableEntity == null)
 				{
-					MyProxy proxy = new MyProxy(GetType(), this);
-					bindableEntity = (T)((BaseEntity<T>)proxy.GetTransparentProxy());
+					BindableEntityProxy proxy = new BindableEntityProxy(GetType(), this);
+					bindableEntity = (T)proxy.GetTransparentProxy();
 				}
 
 				return bindableEntity;
@@ -127,11 +127,8 @@ namespace Galrovel.Common
 
 		public bool ResumeNotifyEvents()
 		{
-			pendNotifyEvents = Math.Max(0, pendNotifyEvents = pendNotifyEvents - 1);
-			if(pendNotifyEvents == 0)
-				return true;
-			else
-				return false;
+			pendNotifyEvents = Math.Max(0, pendNotifyEvents - 1);
+			return pendNotifyEvents == 0;
 		}
 
 		public void ResetDirty()
@@ -164,8 +161,6 @@ namespace Galrovel.Common
 			//Create a BinaryFormatter object to perform the serialization
 			if(formatter == null)
 				formatter = new BinaryFormatter();
-
-			T bEntity = entity.SerializableEntity;
 
 			// Use the BinaryFormatter object to serialize the data into the //file
 			formatter.Serialize(destination, entity.SerializableEntity);
@@ -291,12 +286,12 @@ namespace Galrovel.Common
 		#endregion
 
 		#region Internal types
-		private class MyProxy : RealProxy
+		private class BindableEntityProxy : RealProxy
         {
             private BaseEntity<T> obj;
             private ConditionalWeakTable<object, object> wrappercache = new ConditionalWeakTable<object, object>();
 
-            public MyProxy(Type t, BaseEntity<T> obj)
+            public BindableEntityProxy(Type t, BaseEntity<T> obj)
                 : base(t)
             {
                 this.obj = obj;
@@ -339,7 +334,7 @@ namespace Galrovel.Common
 					//Get the value of the property after changes are made
 					object afterValue = property.GetValue(obj, null);
 
-					//Make the comparison in unboxed way to get the bare metal 1 a/21 truth :) 
+					//Make the comparison in unboxed way to get the bare metal truth :) 
 					if(!Equals(beforeValue, afterValue))
 						obj.Notify(propertyName);
 
@@ -373,7 +368,7 @@ namespace Galrovel.Common
 
 				//Just bypass if the return type is database or another domaist entity and the method isn't the one 
 				//returning serializable version of this entity
-				if(returnValue != null && !(mcm.MethodName == "get_SerializableEntity") && !(RemotingServices.IsTransparentProxy(returnValue)))
+				if(returnValue != null && mcm.MethodName != "get_SerializableEntity" && !RemotingServices.IsTransparentProxy(returnValue))
 				{
 					//Find the specific type of the return type, if any
 					Type realReturnType = ((MethodInfo)mcm.MethodBase).ReturnType;
@@ -591,18 +586,18 @@ namespace Galrovel.Common
 					return ((Func<object>)Delegate.CreateDelegate(typeof(Func<object>), o, o.GetType().GetProperty("SerializableEntity").GetGetMethod()))();
 			}
 
-			public static bool IsBaseEntityInheritor(Type r)
+			public static bool IsBaseEntityInheritor(Type type)
 			{
 				bool inheritor = false;
-				while(r.BaseType != null && !r.BaseType.Equals(typeof(object)))
+				while(type.BaseType != null && !type.BaseType.Equals(typeof(object)))
 				{
-					if(r.BaseType.IsGenericType && r.BaseType.GetGenericTypeDefinition().Equals(typeof(BaseEntity<>)))
+					if(type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition().Equals(typeof(BaseEntity<>)))
 					{
 						inheritor = true;
 						break;
 					}
 
-					r = r.BaseType;
+					type = type.BaseType;
 				}
 
 				return inheritor;
@@ -654,8 +649,7 @@ namespace Galrovel.Common
 			{
 				get
 				{
-					var item = iL[index];
-					return item.BindableEntity;
+					return iL[index].BindableEntity;
 				}
 				set
 				{
@@ -746,7 +740,7 @@ namespace Galrovel.Common
 
 			int IList.Add(object value)
 			{
-				Add(((K)value));
+				Add((K)value);
 				return iL.Count - 1;
 			}
 
@@ -819,8 +813,7 @@ namespace Galrovel.Common
 			{
 				get
 				{
-					var current = iE.Current;
-					return current.BindableEntity;
+					return iE.Current.BindableEntity;
 				}
 			}
 
