@@ -8,7 +8,7 @@ namespace Galrovel.Common.Controls
 {
     public class ShapedContainer : Panel
     {
-        private System.Drawing.Color borderColor = Color.Black;
+        private Color borderColor = Color.Black;
 
         private Bitmap bmp;
 
@@ -18,11 +18,11 @@ namespace Galrovel.Common.Controls
 
         private GraphicsPath path;
 
-        private GraphicsPath path2;
+        private GraphicsPath enlargedPath;
 
         private bool verboseAntiAliase;
 
-        private Matrix m = new Matrix();
+        private Matrix borderTransform = new Matrix();
 
         private Color backColor;
 
@@ -199,41 +199,41 @@ namespace Galrovel.Common.Controls
         /// </summary>
         private void UpdateBorderTransformMatrix()
         {
-            this.m.Reset();
+            this.borderTransform.Reset();
             if (base.RightToLeft == RightToLeft.Yes)
             {
-                this.m.Translate(-0.5f, -0.2f);
+                this.borderTransform.Translate(-0.5f, -0.2f);
                 return;
             }
-            this.m.Translate(0.5f, -0.2f);
+            this.borderTransform.Translate(0.5f, -0.2f);
         }
 
         private void CalculatePaths()
         {
             base.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
             this.path?.Dispose();
-            this.path2?.Dispose();
+            this.enlargedPath?.Dispose();
             this.path = new GraphicsPath();
             int left = this.shapePadding.Left;
             int right = this.shapePadding.Right;
             int bottom = this.shapePadding.Bottom;
             int top = this.shapePadding.Top;
             // The shape uses the size minus Margin and is moved by Margin.Left/Top afterwards.
-            float height = (float)base.Height - (float)base.Margin.Vertical;
-            float width = (float)base.Width - (float)base.Margin.Horizontal;
+            float height = base.Height - base.Margin.Vertical;
+            float width = base.Width - base.Margin.Horizontal;
             // ShapePadding values act as corner radii, so each arc rectangle is twice the padding.
             // Example: Left 10, Top 10 gives a 20x20 rectangle.
-            RectangleF topLeftArc = new RectangleF(0f, 0f, (float)(2 * left), (float)(2 * top));
-            RectangleF topRightArc = new RectangleF(width - (float)(2 * right), 0f, (float)(2 * right), (float)(2 * top));
-            RectangleF bottomLeftArc = new RectangleF(0f, height - (float)(2 * bottom), (float)(2 * left), (float)(2 * bottom));
-            RectangleF bottomRightArc = new RectangleF(width - (float)(2 * right), height - (float)(2 * bottom), (float)(2 * right), (float)(2 * bottom));
+            RectangleF topLeftArc = new RectangleF(0f, 0f, 2 * left, 2 * top);
+            RectangleF topRightArc = new RectangleF(width - 2 * right, 0f, 2 * right, 2 * top);
+            RectangleF bottomLeftArc = new RectangleF(0f, height - 2 * bottom, 2 * left, 2 * bottom);
+            RectangleF bottomRightArc = new RectangleF(width - 2 * right, height - 2 * bottom, 2 * right, 2 * bottom);
             // Each side is a three-point curve whose middle point is pulled inward by the
             // pincushion. Example: VerticalPincushion 6 puts the top midpoint at y = 6 and the
             // bottom midpoint at height - 6. Negative values bow outward.
-            PointF[] topCurve = new PointF[] { new PointF((float)left, 0f), new PointF(width / 2f, this.verticalPincushion), new PointF(width - (float)right, 0f) };
-            PointF[] rightCurve = new PointF[] { new PointF(width, (float)top), new PointF(width - this.horizontalPincushion, height / 2f), new PointF(width, height - (float)bottom) };
-            PointF[] bottomCurve = new PointF[] { new PointF(width - (float)right, height), new PointF(width / 2f, height - this.verticalPincushion), new PointF((float)left, height) };
-            PointF[] leftCurve = new PointF[] { new PointF(0f, height - (float)bottom), new PointF(this.horizontalPincushion, height / 2f), new PointF(0f, (float)top) };
+            PointF[] topCurve = new PointF[] { new PointF(left, 0f), new PointF(width / 2f, this.verticalPincushion), new PointF(width - right, 0f) };
+            PointF[] rightCurve = new PointF[] { new PointF(width, top), new PointF(width - this.horizontalPincushion, height / 2f), new PointF(width, height - bottom) };
+            PointF[] bottomCurve = new PointF[] { new PointF(width - right, height), new PointF(width / 2f, height - this.verticalPincushion), new PointF(left, height) };
+            PointF[] leftCurve = new PointF[] { new PointF(0f, height - bottom), new PointF(this.horizontalPincushion, height / 2f), new PointF(0f, top) };
             // A zero-sized arc rectangle is skipped, so a zero padding on either axis leaves a
             // square corner.
             if (topLeftArc.Width != 0f && topLeftArc.Height != 0f)
@@ -258,18 +258,17 @@ namespace Galrovel.Common.Controls
             this.path.AddCurve(leftCurve);
             this.path.CloseFigure();
             Matrix matrix = new Matrix();
-            Padding margin = base.Margin;
-            matrix.Translate((float)margin.Left, (float)base.Margin.Top);
+            matrix.Translate(base.Margin.Left, base.Margin.Top);
             this.path.Transform(matrix);
-            this.path2 = (GraphicsPath)this.path.Clone();
+            this.enlargedPath = (GraphicsPath)this.path.Clone();
             matrix.Reset();
-            // Scales path2 about (width/2, height/2) so it grows by 2 in each direction. Example:
-            // width 100 gives factor 1.02, one extra pixel per side. The Region uses path2 so the
-            // smoothed edge of path is not clipped.
+            // Scales enlargedPath about (width/2, height/2) so it grows by 2 in each direction.
+            // Example: width 100 gives factor 1.02, one extra pixel per side. The Region uses
+            // enlargedPath so the smoothed edge of path is not clipped.
             matrix.Translate(-width / 2f, -height / 2f);
             matrix.Scale((width + 2f) / width, (height + 2f) / height, MatrixOrder.Append);
             matrix.Translate(width / 2f, height / 2f, MatrixOrder.Append);
-            this.path2.Transform(matrix);
+            this.enlargedPath.Transform(matrix);
         }
 
         protected override void Dispose(bool disposing)
@@ -283,8 +282,8 @@ namespace Galrovel.Common.Controls
                 this.bmp?.Dispose();
                 this.brush?.Dispose();
                 this.path?.Dispose();
-                this.path2?.Dispose();
-                this.m.Dispose();
+                this.enlargedPath?.Dispose();
+                this.borderTransform.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -299,7 +298,6 @@ namespace Galrovel.Common.Controls
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            int borderSize;
             if (this.path == null)
             {
                 this.CalculatePaths();
@@ -308,23 +306,23 @@ namespace Galrovel.Common.Controls
                     this.bmp = new Bitmap(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
                 }
                 // The first paint builds the paths and sets the control Region.
-                base.Region = new Region(this.path2);
+                base.Region = new Region(this.enlargedPath);
             }
             if (this.isDrawingOnBitmap)
             {
                 return;
             }
-            if ((!this.DesignMode ? false : this.path2 == null))
+            if (this.DesignMode && this.enlargedPath == null)
             {
                 this.CalculatePaths();
             }
-            if ((this.DesignMode || this.Parent == null ? false : this.verboseAntiAliase))
+            if (!this.DesignMode && this.Parent != null && this.verboseAntiAliase)
             {
                 // The snapshot brush is cached. RefreshRegion clears it so it is rebuilt after a
                 // resize or shape change.
                 if (this.brush == null)
                 {
-                    borderSize = (this.Parent.Width - this.Parent.ClientRectangle.Width) / 2;
+                    int borderSize = (this.Parent.Width - this.Parent.ClientRectangle.Width) / 2;
                     // Parent.DrawToBitmap repaints the parent's children, including this panel,
                     // which re-enters this method. The flag makes that nested call return early so
                     // the snapshot holds only the parent's background.
@@ -336,7 +334,7 @@ namespace Galrovel.Common.Controls
                     // with the panel origin. borderSize is half the non-client width. The rest of
                     // the non-client height is taken as the top offset. Example: parent Width 816,
                     // client width 800 gives borderSize 8.
-                    textureBrush.TranslateTransform((float)(-1 * this.Left - borderSize), (float)(-1 * this.Top - (this.Parent.Height - this.Parent.ClientRectangle.Height - borderSize)));
+                    textureBrush.TranslateTransform(-this.Left - borderSize, -this.Top - (this.Parent.Height - this.Parent.ClientRectangle.Height - borderSize));
                     this.brush = textureBrush;
                 }
                 e.Graphics.FillRectangle(this.brush, this.ClientRectangle);
@@ -355,17 +353,17 @@ namespace Galrovel.Common.Controls
             {
                 Pen pen = new Pen(this.borderColor);
                 pen.Alignment = PenAlignment.Center;
-                pen.Width = (float)this.borderWidth;
+                pen.Width = this.borderWidth;
                 if (this.borderWidth > 1)
                 {
-                    // Wider borders are drawn with the path nudged by m. Inverting m and
-                    // transforming again moves the path back. The second Invert restores m for the
-                    // next paint.
-                    this.path.Transform(this.m);
+                    // Wider borders are drawn with the path nudged by borderTransform. Inverting
+                    // it and transforming again moves the path back. The second Invert restores it
+                    // for the next paint.
+                    this.path.Transform(this.borderTransform);
                     e.Graphics.DrawPath(pen, this.path);
-                    this.m.Invert();
-                    this.path.Transform(this.m);
-                    this.m.Invert();
+                    this.borderTransform.Invert();
+                    this.path.Transform(this.borderTransform);
+                    this.borderTransform.Invert();
                     pen.Dispose();
                     return;
                 }
@@ -386,7 +384,7 @@ namespace Galrovel.Common.Controls
             this.brush = null;
             this.CalculatePaths();
             Region region = base.Region;
-            base.Region = new Region(this.path2);
+            base.Region = new Region(this.enlargedPath);
             region?.Dispose();
         }
 
