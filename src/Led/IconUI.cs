@@ -146,7 +146,7 @@ namespace Galrovel.Common.Led
 
         #region "New events"
 
-        private System.EventHandler h;
+        private System.EventHandler iconSizeChanged;
 
         /// <summary>
         /// Raised when the PictureBox's size is changed through IconSize.
@@ -159,22 +159,22 @@ namespace Galrovel.Common.Led
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                h = (System.EventHandler)System.Delegate.Combine(h, value);
+                iconSizeChanged = (System.EventHandler)System.Delegate.Combine(iconSizeChanged, value);
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                h = (System.EventHandler)System.Delegate.Remove(h, value);
+                iconSizeChanged = (System.EventHandler)System.Delegate.Remove(iconSizeChanged, value);
             }
         }
 
         protected void OnIconSizeChanged()
         {
             // The handler is null when nothing is subscribed.
-            if (h != null)
+            if (iconSizeChanged != null)
             {
-                h(this, System.EventArgs.Empty);
+                iconSizeChanged(this, System.EventArgs.Empty);
             }
         }
 

@@ -27,6 +27,7 @@ namespace Galrovel.Common.Led
             }
         }
 
+        [DefaultValue(500)]
         public int BlinkDuration
         {
             get { return timer1.Interval; }
@@ -40,11 +41,10 @@ namespace Galrovel.Common.Led
 
         private bool blinkIsOff = false;
 
-        [DefaultValue(500)]
         private void timer1_Tick(object sender, EventArgs e)
         {
             // An off lamp stays grey, so blinking has nothing to alternate.
-            if ((int)this.status == (int)LedStatus.Off)
+            if (this.status == LedStatus.Off)
             {
                 return;
             }
