@@ -301,10 +301,6 @@ namespace Galrovel.Common.Controls
             if (this.path == null)
             {
                 this.CalculatePaths();
-                if (this.verboseAntiAliase && this.bmp == null)
-                {
-                    this.bmp = new Bitmap(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
-                }
                 // The first paint builds the paths and sets the control Region.
                 base.Region = new Region(this.enlargedPath);
             }
